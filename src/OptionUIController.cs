@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class OptionUIController : MonoBehaviour {
+
+	void FixedUpdate()
+	{
+		// GetKey stays true while Escape is held, so this can request the main menu on several
+		// physics steps in a row.
+		if( Input.GetKey( KeyCode.Escape ) )
+			Application.LoadLevel( "RBRMainMenu" );
+	}
+
+}
