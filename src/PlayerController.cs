@@ -6,6 +6,9 @@ using System.Collections;
 /// to Normal.
 /// </summary>
 public class PlayerController : MonoBehaviour, ITFSMClient {
+	// The status portraits UIController shows.
+	public enum STATUS { HEALTHY = 0, CRITICAL = 1, WOUNDED = 2, SMILE = 3 }
+
 	// Gets and Sets
 	TFSMState currentState;
 	public TFSMState CurrentState	{

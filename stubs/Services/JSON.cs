@@ -1,0 +1,36 @@
+// Replacement for the JSON helper: decodes text to Hashtable (objects), ArrayList (arrays), double,
+// string, bool or null, through the framework's JSON reader. Text that is not JSON gives null.
+using System.Collections;
+using System.Text.Json;
+
+public static class JSON
+{
+	public static object JsonDecode(string json)
+	{
+		try
+		{
+			using (JsonDocument doc = JsonDocument.Parse(json)) return Convert(doc.RootElement);
+		}
+		catch (JsonException) { return null; }
+	}
+
+	static object Convert(JsonElement e)
+	{
+		switch (e.ValueKind)
+		{
+			case JsonValueKind.Object:
+				Hashtable table = new Hashtable();
+				foreach (JsonProperty p in e.EnumerateObject()) table[p.Name] = Convert(p.Value);
+				return table;
+			case JsonValueKind.Array:
+				ArrayList list = new ArrayList();
+				foreach (JsonElement item in e.EnumerateArray()) list.Add(Convert(item));
+				return list;
+			case JsonValueKind.Number: return e.GetDouble();
+			case JsonValueKind.String: return e.GetString();
+			case JsonValueKind.True: return true;
+			case JsonValueKind.False: return false;
+			default: return null;
+		}
+	}
+}
