@@ -26,7 +26,7 @@ public class GameData : MonoBehaviour {
 	public int progression;
 	public int[] starSystem = new int[61];
 
-	// Options, saved whenever a scene loads, so leaving the options screen keeps them.
+	// Options, saved by SaveOptions when the options screen closes.
 	public float sensitivity = 2.0f;
 	public int controlType;
 	public int cameraType;
@@ -97,10 +97,6 @@ public class GameData : MonoBehaviour {
 		cameraType = save.cameraType;
 		musicIsOn = save.musicIsOn;
 		soundIsOn = save.soundIsOn;
-	}
-
-	void OnLevelWasLoaded(int level) {
-		SaveOptions();
 	}
 
 	public void SaveInventory() {

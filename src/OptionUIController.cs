@@ -10,4 +10,10 @@ public class OptionUIController : MonoBehaviour {
 			Application.LoadLevel( "RBRMainMenu" );
 	}
 
+	// Leaving the options screen saves what was changed on it.
+	void OnDestroy()
+	{
+		GameObject.FindGameObjectWithTag( "Game Data" ).GetComponent<GameData>().SaveOptions();
+	}
+
 }
