@@ -14,15 +14,15 @@ public class DebtController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Listeners exist only while this object is enabled. If it is inactive, "OpenDebt" cannot
-	/// reach it to activate it.
+	/// Listeners live from Awake to OnDestroy, so "OpenDebt" still reaches this object while
+	/// "CloseDebt" keeps it hidden.
 	/// </summary>
-	void OnEnable() {
+	void Awake() {
 		Messenger.AddListener<float>("OpenDebt", OnOpenDebt);
 		Messenger.AddListener("CloseDebt", OnCloseDebt);
 	}
 	
-	void OnDisable() {
+	void OnDestroy() {
 		Messenger.RemoveListener<float>("OpenDebt", OnOpenDebt);
 		Messenger.RemoveListener("CloseDebt", OnCloseDebt);
 	}
