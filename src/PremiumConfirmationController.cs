@@ -50,8 +50,9 @@ public class PremiumConfirmationController : MonoBehaviour {
 		premiumDescText.GetComponent<tk2dTextMesh>().Commit();
 		
 		// For item 4 (diamond to coins), Yes is hidden when the player has no diamond. That keeps
-		// this dialog from starting a conversion at zero cash.
+		// this dialog from starting a conversion at zero cash. The packs always show Yes.
 		if (num < 4) {
+			buttonYes.SetActive(true);
 		} else {
 			if (root.GetComponent<PremiumShopController>().gameData.GetComponent<GameData>().cash < 1) {
 				buttonYes.SetActive(false);
