@@ -93,6 +93,7 @@ public class LevelController : MonoBehaviour
         objPlayer.GetComponent<PlayerController>().completingLevel = false;
 
         stopWatch = true;
+        StartCoroutine(StopWatch());
 
         Debug.Log("level control 2");
     }
