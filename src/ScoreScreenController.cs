@@ -168,8 +168,8 @@ public class ScoreScreenController : MonoBehaviour
 	
 	/// <summary>
 	/// Each network (0 and 1 as used by OnShowSocialNotification) grants its bonus once, and the
-	/// used flag is stored in GameData. Example: score 1000 becomes 1100, and gained and total gold
-	/// each rise by 110.
+	/// used flag is stored in GameData. Example: score 1000 becomes 1100, and gained gold, total gold
+	/// and the gold owned each rise by 110.
 	/// </summary>
 	void SocialBonus (int num)
 	{
@@ -179,6 +179,7 @@ public class ScoreScreenController : MonoBehaviour
 			gameData.GetComponent<GameData>().playerScore = Mathf.FloorToInt (gameData.GetComponent<GameData>().playerScore * 1.1f);
 			gameData.GetComponent<GameData>().playerGainedScore += Mathf.FloorToInt (gameData.GetComponent<GameData>().playerScore * 0.1f);
 			gameData.GetComponent<GameData>().playerTotalScore += Mathf.FloorToInt (gameData.GetComponent<GameData>().playerScore * 0.1f);
+			gameData.GetComponent<GameData>().gold += Mathf.FloorToInt (gameData.GetComponent<GameData>().playerScore * 0.1f);
 			
 			ShowScores();
 		}
