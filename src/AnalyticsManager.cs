@@ -40,6 +40,15 @@ public class AnalyticsManager : MonoBehaviour {
 	}
 
 	void OnDisable () {
+		Messenger.RemoveListener<int, int>("AnalyticsCheckHealth", OnAnalyticsCheckHealth);
+		Messenger.RemoveListener<int, int>("AnalyticsCheckWeapon", OnAnalyticsCheckWeapon);
+		Messenger.RemoveListener<int, int>("AnalyticsCheckPerfectRun", OnAnalyticsCheckPerfectRun);
+		Messenger.RemoveListener<int, int>("AnalyticsCheckComboReward", OnAnalyticsCheckComboReward);
+		Messenger.RemoveListener<int, int>("AnalyticsCheckGoldGained", OnAnalyticsCheckGoldGained);
+		Messenger.RemoveListener<int>("AnalyticsCheckEndlessDistance", OnAnalyticsCheckEndlessDistance);
+		Messenger.RemoveListener<int, int>("AnalyticsCheckItemPurchaseProgression", OnAnalyticsCheckItemPurchaseProgression);
+		Messenger.RemoveListener<int>("AnalyticsInAppPurchase", OnAnalyticsInAppPurchase);
+
 		EndTrackScene();
 	}
 

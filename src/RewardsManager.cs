@@ -28,8 +28,6 @@ public class RewardsManager : SingletonMonoBehaviour<RewardsManager>
 
 	public bool CheckCountryValid ()
 	{
-		_countryCode = DetectLocale.DetectCountry().ToUpper();
-	
 		// Only these four country codes select system 2; any other code keeps Kiip.
 		if (_countryCode == "ID" || _countryCode == "SG" || _countryCode == "PH" || _countryCode == "MY")
 		{

@@ -1,14 +1,16 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
 public class ScoreScreenTests : Host
 {
 	/// <summary>The score scene's objects as ScoreCalculator opens it, with the run's figures already in GameData.</summary>
-	static ScoreScreenController LoadScore()
+	static ScoreScreenController LoadScore(bool rewards = false)
 	{
 		ScoreScreenController score = null;
 		Load("RBRScore", 4, () =>
 		{
+			if (rewards) new GameObject("rewards").AddComponent<RewardsManager>();
 			score = new GameObject("score").AddComponent<ScoreScreenController>();
 			score.labelScore = Label("score");
 			score.labelValues = new[] { Label("v0"), Label("v1"), Label("v2") };
@@ -176,5 +178,37 @@ public class ScoreScreenTests : Host
 		Assert.Equal(new[] { true, true, true }, score.starsAreAnimated);
 		Assert.Equal(12, data.cash);
 		Assert.False(score.starRewardNotification.activeInHierarchy);
+	}
+
+	[Theory]
+	[InlineData("id-ID", 1, 2, true, "perfect_level", null)]
+	[InlineData("en-SG", 1, 3, false, "complete_level", null)]
+	[InlineData("en-US", 2, 1, true, null, "perfect-level")]
+	[InlineData("fr-FR", 1, 2, false, null, "complete-level")]
+	[InlineData("en-US", 1, 1, true, null, null)]
+	public void RewardsAreChosenByTheRegionAndSentWhenAStageIsWon(string culture, int chapter, int stage, bool perfect, string gimmie, string kiip)
+	{
+		CultureInfo before = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo(culture);
+		Kiip.moments.Clear();
+		GimmieBinding.events.Clear();
+		try
+		{
+			GameData data = Run(chapter, 1, stage, true);
+			data.perfectRun = perfect;
+			data.comboReward = perfect;
+			LoadScore(true);
+			Engine.Step();
+			Assert.Equal(gimmie == null ? new string[0] : new[] { gimmie }, GimmieBinding.events);
+			Assert.Equal(kiip == null ? new string[0] : new[] { kiip }, Kiip.moments.ConvertAll(m => m.Key));
+			if (kiip == "complete-level") Assert.InRange(Kiip.moments[0].Value, 1, 100);
+			if (gimmie != null) Assert.Equal(culture.Substring(3), GimmieBinding.country);
+
+			// Kiip's "coins" content credits its quantity; other content changes nothing.
+			Kiip.SendContent(new Kiip.Content { momentId = "coins", quantity = 250 });
+			Kiip.SendContent(new Kiip.Content { momentId = "hat", quantity = 5 });
+			Assert.Equal(6250, data.gold);
+		}
+		finally { CultureInfo.CurrentCulture = before; }
 	}
 }
