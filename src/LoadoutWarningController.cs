@@ -12,20 +12,18 @@ public class LoadoutWarningController : MonoBehaviour {
 	
 	void Awake () {
 		gameData=GameObject.FindGameObjectWithTag("Game Data");
-	}
-	
-	void Start () {
-		Debug.Log("Warning Start");
-		// The panel is hidden at start and shown by OnOpenLoadoutWarning.
-		gameObject.SetActive(false);
-	}
-	
-	void OnEnable () {
 		Messenger.AddListener<int>("OpenLoadoutWarning", OnOpenLoadoutWarning);
 		Messenger.AddListener("CloseLoadoutWarning", OnCloseLoadoutWarning);
 	}
 	
-	void OnDisable () {
+	void Start () {
+		Debug.Log("Warning Start");
+		// The panel is hidden at start and shown by OnOpenLoadoutWarning. Its listeners are added
+		// in Awake and removed in OnDestroy, so they stay while it is hidden.
+		gameObject.SetActive(false);
+	}
+	
+	void OnDestroy () {
 		Messenger.RemoveListener<int>("OpenLoadoutWarning", OnOpenLoadoutWarning);
 		Messenger.RemoveListener("CloseLoadoutWarning", OnCloseLoadoutWarning);
 	}
