@@ -6,14 +6,16 @@ public class StageTests : Host
 	GameData data;
 	GameplayScene scene;
 
-	void Begin(int chapter, int level, int stage)
+	void Begin(int chapter, int level, int stage, float seconds = 3, System.Action setup = null)
 	{
 		data = StartGame();
 		data.chapter = chapter;
 		data.level = level;
 		data.stage = stage;
+		if (setup != null) setup();
 		scene = GameplayScene.Register();
 		Application.LoadLevel("RBRLoading");
+		Engine.Run(seconds);
 	}
 
 	void RunUntilScore(float seconds)
@@ -24,8 +26,7 @@ public class StageTests : Host
 	[Fact]
 	public void AStageRunsFromLoadingToTheScoreScreen()
 	{
-		Begin(1, 1, 3);
-		Engine.Step(2);
+		Begin(1, 1, 3, 0.04f);
 		Assert.Null(GameObject.Find("loading screen"));
 		Assert.Equal("RBRLoading", Application.loadedLevelName);
 		Assert.Equal("Music_Gameplay_1", AudioController.music);
@@ -48,23 +49,6 @@ public class StageTests : Host
 		Assert.Equal(400, data.playerGainedScore);
 		Assert.Equal(400, data.gold);
 		Assert.Equal(400, data.playerTotalScore);
-	}
-}
-
-public class StageControlTests : Host
-{
-	GameData data;
-	GameplayScene scene;
-
-	void Begin(int chapter, int level, int stage)
-	{
-		data = StartGame();
-		data.chapter = chapter;
-		data.level = level;
-		data.stage = stage;
-		scene = GameplayScene.Register();
-		Application.LoadLevel("RBRLoading");
-		Engine.Run(3);
 	}
 
 	[Fact]
@@ -132,12 +116,7 @@ public class StageControlTests : Host
 	[Fact]
 	public void ManualControlFiresOnlyWhileTheFireButtonIsHeldAndReloadsOnClick()
 	{
-		data = StartGame();
-		data.chapter = 2;
-		data.controlType = 2;
-		scene = GameplayScene.Register();
-		Application.LoadLevel("RBRLoading");
-		Engine.Run(3);
+		Begin(2, 1, 1, 3, () => data.controlType = 2);
 		Assert.Equal("12", Text(scene.ammo));
 
 		GameObject fire = GameObject.Find("fire button");
@@ -158,12 +137,7 @@ public class StageControlTests : Host
 	[Fact]
 	public void MeleeSlashesThenWaitsOutItsCooldown()
 	{
-		data = StartGame();
-		data.chapter = 2;
-		data.upgradeLevels[3] = 1;
-		scene = GameplayScene.Register();
-		Application.LoadLevel("RBRLoading");
-		Engine.Run(3);
+		Begin(2, 1, 1, 3, () => data.upgradeLevels[3] = 1);
 
 		Engine.Send(scene.melee, "OnPress");
 		Engine.Step();
