@@ -15,7 +15,8 @@ public class JeepController : MonoBehaviour {
 
 	void FixedUpdate()
 	{
-		if(gameData.GetComponent<GameData>().controlType == 0)
+		// Control 2 steers by tilt as control 0 does; its fire button has no use here.
+		if(gameData.GetComponent<GameData>().controlType == 0 || gameData.GetComponent<GameData>().controlType == 2)
 		{
 			if(Application.isEditor)
 			{
