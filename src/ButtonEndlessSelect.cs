@@ -15,7 +15,7 @@ public class ButtonEndlessSelect : MonoBehaviour {
 			GameData gameData = root.GetComponent<EndlessController>().gameData.GetComponent<GameData>();
 			gameData.isEndless = true;
 			gameData.chapter = System.Array.IndexOf(root.GetComponent<EndlessController>().buttonSelection, gameObject) + 1;
-			gameData.level = 3;
+			gameData.level = 1;
 			gameData.stage = 1;
 			Application.LoadLevel("RBRLoadout");
 		}

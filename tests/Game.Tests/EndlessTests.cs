@@ -55,7 +55,7 @@ public class EndlessTests : Host
 		EnemySpawner spawner = scene.level.AddComponent<EnemySpawner>();
 		spawner.objPopUp = Engine.Prefab("pop-up");
 		spawner.walkers = Enumerable.Range(0, 8).Select(i => Walker("walker" + i, attack)).ToArray();
-		foreach (int kind in new[] { 211, 212, 311, 312, 231, 331, 431, 432, 531 }) Walker("enemies/enemy_" + kind, attack);
+		foreach (int kind in new[] { 211, 212, 221, 311, 312, 321, 231, 331, 421, 431, 432, 521, 531 }) Walker("enemies/enemy_" + kind, attack);
 		Engine.AddAsset("enemy_powerUp", Engine.Prefab("enemy_powerUp"));
 	}
 
@@ -93,15 +93,15 @@ public class EndlessTests : Host
 	[Fact]
 	public void AnEndlessRunCountsWavesPastTheStageGoalUntilDeathAndKeepsTheRecord()
 	{
-		OpenEndlessSelect(15);
-		Engine.Click(buttons[0]);
+		OpenEndlessSelect(30);
+		Engine.Click(buttons[1]);
 		Engine.Step();
 		scene = GameplayScene.Register(AddSpawner);
 		Application.LoadLevel("RBRLoading");
 		Engine.Run(3);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(scene.tutorial.activeInHierarchy);
-		Assert.Equal("Music_Gameplay_1", AudioController.music);
+		Assert.Equal("Music_Gameplay_2", AudioController.music);
 		Assert.Equal("FREE RUN", Text(GameObject.Find("stage")));
 		Assert.False(GameObject.Find("gauge").GetComponent<DistanceIndicator>().indicatorPoint.activeInHierarchy);
 
@@ -122,7 +122,7 @@ public class EndlessTests : Host
 		Assert.False(data.levelSurvive);
 		Assert.True(data.distance > 260);
 		Assert.Equal(Mathf.FloorToInt(data.distance) * 10, data.distanceBonus);
-		Assert.Equal(data.distance, data.endlessRecord1);
+		Assert.Equal(data.distance, data.endlessRecord2);
 		Assert.True(data.endlessHighScore);
 	}
 
@@ -132,7 +132,6 @@ public class EndlessTests : Host
 		data = StartGame();
 		data.isEndless = true;
 		data.chapter = 3;
-		data.level = 3;
 		data.endlessRecord3 = 500;
 		scene = GameplayScene.Register(AddSpawner);
 		Application.LoadLevel("RBRLoading");
@@ -141,7 +140,7 @@ public class EndlessTests : Host
 		Assert.Equal("RBRScore", Application.loadedLevelName);
 		Assert.True(data.distance > 0);
 		Assert.Equal(500f, data.endlessRecord3);
-		Assert.Equal(0f, data.endlessRecord1);
+		Assert.Equal(0f, data.endlessRecord2);
 		Assert.False(data.endlessHighScore);
 	}
 }
