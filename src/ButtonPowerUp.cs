@@ -8,7 +8,7 @@ public class ButtonPowerUp : MonoBehaviour {
 	
 	// This Script is for Button Script used to Trigger Power Ups. This script controls the button animation. 
 	
-	public int slot; // Assign Slot: 0 1 2
+	public int slot; // Assign Slot: 1 2 3
 	public int animationState; // 0 is idle 1 is goin big 2 is goin small
 
 	void Awake () {
