@@ -209,7 +209,9 @@ public class EnemyBoss : Enemy, ITFSMClient {
 		{
 			Enemy t = obj as Enemy;
 			
-			// The boss sends BossKilled instead of EnemyKilled and leaves its collider enabled.
+			// The collider goes off so no more bullets reach a dying boss. The boss sends
+			// BossKilled instead of EnemyKilled.
+			t.collider.enabled = false;
 			Messenger.Broadcast("BossKilled");
 			
 			

@@ -237,6 +237,7 @@ public class EnemyCharger : Enemy, ITFSMClient {
 		{
 			EnemyCharger t = obj as EnemyCharger;
 			
+			t.collider.enabled = false;
 			
 			Messenger.Broadcast("EnemyKilled");
 			

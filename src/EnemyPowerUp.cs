@@ -173,6 +173,8 @@ public class EnemyPowerUp : Enemy, ITFSMClient
 		{
 			EnemyPowerUp that = obj as EnemyPowerUp;
 
+			that.collider.enabled = false;
+
 			// COMBO FILL
 
 			Messenger.Broadcast("EnemyKilled");
