@@ -103,7 +103,7 @@ public class EndlessTests : Host
 		Assert.False(scene.tutorial.activeInHierarchy);
 		Assert.Equal("Music_Gameplay_2", AudioController.music);
 		Assert.Equal("FREE RUN", Text(GameObject.Find("stage")));
-		Assert.False(GameObject.Find("gauge").GetComponent<DistanceIndicator>().indicatorPoint.activeInHierarchy);
+		Assert.False(scene.level.GetComponent<DistanceIndicator>().indicatorPoint.activeInHierarchy);
 
 		// Past the chapter's stage goals the run goes on, the waves rising every 50 units.
 		EnemySpawner spawner = scene.level.GetComponent<EnemySpawner>();

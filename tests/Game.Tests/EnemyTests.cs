@@ -110,16 +110,12 @@ public class EnemyTests : Host
 		return charger;
 	}
 
-	// The spawner sits on the level object, and so does the gauge the spawner hands its boss to.
+	// The spawner sits on the level object.
 	void Spawner(GameplayScene s)
 	{
 		EnemySpawner spawner = s.level.AddComponent<EnemySpawner>();
 		spawner.walkers = walkers;
 		spawner.objPopUp = popUp;
-		DistanceIndicator shown = GameObject.Find("gauge").GetComponent<DistanceIndicator>();
-		DistanceIndicator gauge = s.level.AddComponent<DistanceIndicator>();
-		foreach (System.Reflection.FieldInfo f in typeof(DistanceIndicator).GetFields()) f.SetValue(gauge, f.GetValue(shown));
-		Object.DestroyImmediate(shown);
 	}
 
 	void Begin(int chapter, int level, int stage, bool spawner = true, string boss = null, float bossHealth = 0, int enrage = 0)

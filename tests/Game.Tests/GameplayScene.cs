@@ -184,17 +184,18 @@ public class GameplayScene
 		animation.cosmeticHeadgearObj = Make("headgear", player);
 		animation.cosmeticHeadgearSprite = Sprite("headgear sprite", animation.cosmeticHeadgearObj);
 
-		// The gauge and health icons.
-		DistanceIndicator gauge = Make("gauge", hud).AddComponent<DistanceIndicator>();
+		// The gauge (its script on the level object, where the spawner hands it the boss) and health icons.
+		DistanceIndicator gauge = level.AddComponent<DistanceIndicator>();
+		GameObject gaugeUI = Make("gauge", hud);
 		gauge.levelController = level;
 		gauge.objPlayer = player;
-		gauge.indicatorPoint = Make("point", gauge.gameObject);
-		gauge.indicatorBar = Make("bar", gauge.gameObject);
-		gauge.indicatorLabel = distanceLabel = Label("distance", gauge.gameObject);
-		gauge.bossHead = Sprite("boss head", gauge.gameObject);
-		gauge.bossHealthFill = Make("boss fill", gauge.gameObject);
-		gauge.bossHealthBar = Make("boss bar", gauge.gameObject);
-		gauge.bossHealthBG = Make("boss bg", gauge.gameObject);
+		gauge.indicatorPoint = Make("point", gaugeUI);
+		gauge.indicatorBar = Make("bar", gaugeUI);
+		gauge.indicatorLabel = distanceLabel = Label("distance", gaugeUI);
+		gauge.bossHead = Sprite("boss head", gaugeUI);
+		gauge.bossHealthFill = Make("boss fill", gaugeUI);
+		gauge.bossHealthBar = Make("boss bar", gaugeUI);
+		gauge.bossHealthBG = Make("boss bg", gaugeUI);
 		for (int i = 1; i <= 3; i++) Sprite("health" + i, hud).AddComponent<HealthUI>().healthNum = i;
 
 		TutorialController help = Make("tutorial controller", hud).AddComponent<TutorialController>();
