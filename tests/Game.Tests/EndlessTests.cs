@@ -61,11 +61,7 @@ public class EndlessTests : Host
 
 	void Die()
 	{
-		GameObject blow = Engine.Prefab("blow");
-		blow.tag = "Enemy Attack";
-		blow.AddComponent<BoxCollider>().size = new Vector3(10, 10, 10);
-		blow.AddComponent<FieldEnemyAttacked>().attackPower = 1000;
-		Object.Instantiate(blow, scene.player.transform.position, Quaternion.Euler(0, 0, 0));
+		scene.Hurt(1000);
 		Engine.Step(5);
 	}
 

@@ -18,10 +18,8 @@ public class EnemyTests : Host
 
 	static GameObject Prefab(string path, string tag = "Untagged", float box = 0, float height = 0)
 	{
-		GameObject go = Engine.Prefab(path);
-		go.tag = tag;
+		GameObject go = Asset(path, tag);
 		if (box > 0) go.AddComponent<BoxCollider>().size = new Vector3(box, height > 0 ? height : box, box);
-		Engine.AddAsset(path, go);
 		return go;
 	}
 

@@ -10,14 +10,6 @@ public class FieldItemTests : Host
 	GameData data;
 	GameplayScene scene;
 
-	static GameObject Asset(string path, string tag = "Untagged")
-	{
-		GameObject go = Engine.Prefab(path);
-		go.tag = tag;
-		Engine.AddAsset(path, go);
-		return go;
-	}
-
 	// Items lie on the y = -z slope; a pickup floats at y 120, so its box reaches down to the runner.
 	static GameObject Solid(string path, string tag, float width, float height = 10)
 	{

@@ -33,14 +33,6 @@ public class GameplayScene
 		return scene;
 	}
 
-	static GameObject Prefab(string path, string tag = "Untagged")
-	{
-		GameObject go = Engine.Prefab(path);
-		go.tag = tag;
-		Engine.AddAsset(path, go);
-		return go;
-	}
-
 	static BoxCollider Box(GameObject go, float size)
 	{
 		BoxCollider box = go.AddComponent<BoxCollider>();
@@ -54,22 +46,22 @@ public class GameplayScene
 		{
 			for (int l = 1; l <= 4; l++)
 			{
-				GameObject bullet = Prefab("projectile/bullet" + w + "_" + l, "Player Bullet");
+				GameObject bullet = Host.Asset("projectile/bullet" + w + "_" + l, "Player Bullet");
 				bullet.AddComponent<Bullet>();
 				Box(bullet, 2);
 			}
 		}
 		for (int l = 1; l <= 3; l++)
 		{
-			GameObject flame = Prefab("projectile/flame_" + l, "Player Bullet");
+			GameObject flame = Host.Asset("projectile/flame_" + l, "Player Bullet");
 			flame.AddComponent<Bullet>().damage = 5;
 			Box(flame, 4);
-			GameObject slash = Prefab("projectile/melee" + l, "Melee");
+			GameObject slash = Host.Asset("projectile/melee" + l, "Melee");
 			slash.AddComponent<MeleeSlash>().duration = 0.5f;
 			slash.GetComponent<MeleeSlash>().soundEffect = "Sound_Melee";
 			Box(slash, 30);
 		}
-		Prefab("projectile/effectMeleeHit");
+		Host.Asset("projectile/effectMeleeHit");
 	}
 
 	static GameObject Make(string name, GameObject parent = null, string tag = "Untagged")
@@ -92,6 +84,16 @@ public class GameplayScene
 		go.AddComponent<tk2dSprite>();
 		go.AddComponent<Renderer>();
 		return go;
+	}
+
+	/// <summary>An enemy's attack of this power lands on the runner.</summary>
+	public void Hurt(float power)
+	{
+		GameObject attack = Engine.Prefab("attack");
+		attack.tag = "Enemy Attack";
+		Box(attack, 10);
+		attack.AddComponent<FieldEnemyAttacked>().attackPower = power;
+		Object.Instantiate(attack, player.transform.position, Quaternion.Euler(0, 0, 0));
 	}
 
 	void Build()

@@ -62,6 +62,15 @@ public abstract class Host : IDisposable
 		Application.LoadLevel(scene);
 	}
 
+	/// <summary>A prefab registered under its Resources path.</summary>
+	public static GameObject Asset(string path, string tag = "Untagged")
+	{
+		GameObject go = Engine.Prefab(path);
+		go.tag = tag;
+		Engine.AddAsset(path, go);
+		return go;
+	}
+
 	protected static GameObject Child(GameObject parent, string name)
 	{
 		GameObject go = new GameObject(name);

@@ -55,11 +55,7 @@ public class StageTests : Host
 	public void AFatalAttackEndsTheRunAsAFailure()
 	{
 		Begin(2, 1, 1);
-		GameObject attack = Engine.Prefab("attack");
-		attack.tag = "Enemy Attack";
-		attack.AddComponent<BoxCollider>().size = new Vector3(10, 10, 10);
-		attack.AddComponent<FieldEnemyAttacked>().attackPower = 100;
-		Object.Instantiate(attack, scene.player.transform.position, Quaternion.Euler(0, 0, 0));
+		scene.Hurt(100);
 
 		Engine.Step(5);
 		Assert.Equal("RBRScore", Application.loadedLevelName);
