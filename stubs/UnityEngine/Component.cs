@@ -113,15 +113,12 @@ namespace UnityEngine
 			return current;
 		}
 
-		public int childCount { get { return children.Count; } }
-
 		public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 	}
 
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger = true;
 
 		internal virtual bool Overlaps(Collider other) { return false; }
 	}
