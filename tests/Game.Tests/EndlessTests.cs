@@ -89,15 +89,15 @@ public class EndlessTests : Host
 	[Fact]
 	public void AnEndlessRunCountsWavesPastTheStageGoalUntilDeathAndKeepsTheRecord()
 	{
-		OpenEndlessSelect(30);
-		Engine.Click(buttons[1]);
+		OpenEndlessSelect(15);
+		Engine.Click(buttons[0]);
 		Engine.Step();
 		scene = GameplayScene.Register(AddSpawner);
 		Application.LoadLevel("RBRLoading");
 		Engine.Run(3);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(scene.tutorial.activeInHierarchy);
-		Assert.Equal("Music_Gameplay_2", AudioController.music);
+		Assert.Equal("Music_Gameplay_1", AudioController.music);
 		Assert.Equal("FREE RUN", Text(GameObject.Find("stage")));
 		Assert.False(scene.level.GetComponent<DistanceIndicator>().indicatorPoint.activeInHierarchy);
 
@@ -118,7 +118,7 @@ public class EndlessTests : Host
 		Assert.False(data.levelSurvive);
 		Assert.True(data.distance > 260);
 		Assert.Equal(Mathf.FloorToInt(data.distance) * 10, data.distanceBonus);
-		Assert.Equal(data.distance, data.endlessRecord2);
+		Assert.Equal(data.distance, data.endlessRecord1);
 		Assert.True(data.endlessHighScore);
 	}
 
@@ -136,7 +136,7 @@ public class EndlessTests : Host
 		Assert.Equal("RBRScore", Application.loadedLevelName);
 		Assert.True(data.distance > 0);
 		Assert.Equal(500f, data.endlessRecord3);
-		Assert.Equal(0f, data.endlessRecord2);
+		Assert.Equal(0f, data.endlessRecord1);
 		Assert.False(data.endlessHighScore);
 	}
 }
