@@ -9,6 +9,17 @@ public class ButtonGamePlayNext : MonoBehaviour {
 		gameData = GameObject.FindGameObjectWithTag("Game Data");
 	}
 
+	// The score screen broadcasts ForceNextStage after the very first stage, whose black layer stays up.
+	void OnEnable()
+	{
+		Messenger.AddListener("ForceNextStage", OnClick);
+	}
+
+	void OnDisable()
+	{
+		Messenger.RemoveListener("ForceNextStage", OnClick);
+	}
+
 	/// <summary>
 	/// Advances stage 1..5, then level 1..3, then chapter up to 3. After chapter 3, level 3, stage
 	/// 5 it goes to level 1, stage 1 of chapter 3.

@@ -155,6 +155,17 @@ public class ScoreScreenTests : Host
 	}
 
 	[Fact]
+	public void TheFirstStageWonGoesOnToTheNextStageWithoutAClick()
+	{
+		GameData data = Run(1, 1, 1, true);
+		Engine.AddScene("RBRLoadout", 6, () => { });
+		LoadScore().buttonNext.AddComponent<ButtonGamePlayNext>();
+		Engine.Step();
+		Assert.Equal("RBRLoadout", Application.loadedLevelName);
+		Assert.Equal(new[] { 1, 1, 2 }, new[] { data.chapter, data.level, data.stage });
+	}
+
+	[Fact]
 	public void AChaptersLastMissingStarPaysItsDiamondBonusOnce()
 	{
 		GameData data = Run(2, 3, 5, true);
