@@ -96,14 +96,14 @@ public class ServicesTests : Host
 		});
 		Engine.Step();
 		Assert.Equal(new[] { "[TrackScene] Scene: Main Menu:0", "[TrackScene] Scene: Gamelay:0" }, FiveRocksUnity.FiveRocks.events);
-		Assert.Equal(new[] { "Scene: Main Menu", "Scene: Gameplay" }, FlurryAndroid.events);
+		Assert.Equal(new[] { "Scene: Main Menu", "Scene: Gameplay" }, FlurryAndroid.events.ConvertAll(e => e.Key));
 		Assert.Equal(new[] { "Scene: Main Menu" }, FlurryAndroid.endedEvents);
 		Assert.Same(inApp, InAppManagerSingleton.Instance);
 		Assert.Single(Object.FindObjectsOfType(typeof(InAppManagerSingleton)));
 
 		// An event is logged once, by the scene's own manager.
 		Messenger.Broadcast<int>("AnalyticsInAppPurchase", 4);
-		Assert.Equal("In App Purchase", FlurryAndroid.events[2]);
+		Assert.Equal("In App Purchase", FlurryAndroid.events[2].Key);
 		Assert.Equal(3, FlurryAndroid.events.Count);
 	}
 }

@@ -27,6 +27,8 @@ public class StageTests : Host
 	public void AStageRunsFromLoadingToTheScoreScreen()
 	{
 		Begin(1, 1, 3, 0.04f);
+		FlurryAndroid.events.Clear();
+		new GameObject("analytics").AddComponent<AnalyticsManager>();
 		Assert.Null(GameObject.Find("loading screen"));
 		Assert.Equal("RBRLoading", Application.loadedLevelName);
 		Assert.Equal("Music_Gameplay_1", AudioController.music);
@@ -49,6 +51,7 @@ public class StageTests : Host
 		Assert.Equal(400, data.playerGainedScore);
 		Assert.Equal(400, data.gold);
 		Assert.Equal(400, data.playerTotalScore);
+		Assert.Equal("40", FlurryAndroid.events.Find(e => e.Key == "Health at Finish").Value["Ch 1 Stg 3"]);
 	}
 
 	[Fact]
