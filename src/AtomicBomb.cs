@@ -7,6 +7,6 @@ public class AtomicBomb : MonoBehaviour {
 	
 	void OnClick() {
 		// The explosion sits at the lane centre, on the same y = -z plane as obstacles.
-		Instantiate(explosion, new Vector3(0f, -position, position), new Quaternion(0f,0f,0f,0f));
+		Instantiate(explosion, new Vector3(0f, -position, position), Quaternion.Euler(0f,0f,0f));
 	}
 }

@@ -9,7 +9,9 @@ public class ButtonMelee : MonoBehaviour
 		this.gameData = GameObject.FindGameObjectWithTag("Game Data");
 	}
 
-	void OnPress() {
+	void OnPress(bool isPressed) {
+		// NGUI sends OnPress on press and on release; only the press performs the melee.
+		if (!isPressed) return;
 		Messenger.Broadcast("PerformMelee");
 
 		// For control type 1, movement is locked on press so the tap is not read as a move.

@@ -488,7 +488,7 @@ public class Enemy : MonoBehaviour, ITFSMClient
 			// Reads killComboAmt[i + 1] with i up to 5, so that array needs at least 7 entries.
 			// Each band includes its lower bound and excludes its upper. For example, killAmt 5 in
 			// band [3, 6) with multiplier 2 and currency 10 shows "20".
-			for (int i = 0; i < 6; i++)
+			for (int i = 0; i < 6 && floatingScore != null; i++)
 			{
 				if (levelController.GetComponent<ScoreCalculator>().killAmt >= levelController.GetComponent<ScoreCalculator>().killComboAmt[i] && levelController.GetComponent<ScoreCalculator>().killAmt < levelController.GetComponent<ScoreCalculator>().killComboAmt[i + 1])
 				{

@@ -90,7 +90,12 @@ public class EnemyCharger : Enemy, ITFSMClient {
 		if (health <= 0.0f) 
 		{ 
 			health = 0;
-			TFSM.Instance.SetState(this, typeof(Die)) ;
+			// As in Enemy, isDead lets Die be entered once however many hits land.
+			if (!isDead)
+			{
+				isDead = true;
+				TFSM.Instance.SetState(this, typeof(Die)) ;
+			}
 		}
 	}
 	

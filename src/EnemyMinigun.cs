@@ -63,7 +63,7 @@ public class EnemyMinigun : MonoBehaviour
 	{
 		if (gunIsRotating == true)
 		{
-			transform.eulerAngles = new Vector3(transform.rotation.x, transform.eulerAngles.y + (rotateDirection * rotateSpeed), transform.rotation.z);
+			transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y + (rotateDirection * rotateSpeed), transform.eulerAngles.z);
 
 			// ROTATION COUNTER
 
@@ -89,6 +89,10 @@ public class EnemyMinigun : MonoBehaviour
 
 	void OnStartPhase()
 	{
+		// A gun already firing or reloading keeps its one shooting loop.
+		if (gunIsActive || gunIsReloading)
+			return;
+
 		if (gunIsRotating == false)
 		{
 			gunIsRotating = true;

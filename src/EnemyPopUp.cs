@@ -15,6 +15,6 @@ public class EnemyPopUp : MonoBehaviour
 	void OnDestroy ()
 	{
 		// Integer Random.Range excludes 2, so x is -50, -25, 0 or 25.
-		Instantiate(objEnemy, new Vector3(Random.Range(-2,2) * 25, -100, 100), new Quaternion(0,0,0,0));
+		Instantiate(objEnemy, new Vector3(Random.Range(-2,2) * 25, -100, 100), Quaternion.Euler(0,0,0));
 	}
 }

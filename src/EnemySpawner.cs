@@ -482,6 +482,8 @@ public class EnemySpawner : MonoBehaviour {
 		while (spawnMode == 1) {
 			// 80% kind 1 and 20% kind 6. The type argument only sets how many parallel loops run.
 			yield return new WaitForSeconds (Random.Range (0, 3f));
+			if (spawnMode != 1)
+				break;
 			if (Random.value < 0.8f)
 				SpawnEnemy (1);
 			else 

@@ -62,7 +62,7 @@ public class JeepController : MonoBehaviour {
 		}
 
 		// Keeps x within ±50 and z within ±100, and forces y to -z: z 40 gives y -40.
-		transform.position = new Vector3(Mathf.Clamp(transform.position.x, -50, 50), -transform.position.z, Mathf.Clamp(transform.position.z, -100, 100));
+		transform.position = new Vector3(Mathf.Clamp(transform.position.x, -50, 50), -Mathf.Clamp(transform.position.z, -100, 100), Mathf.Clamp(transform.position.z, -100, 100));
 
 		if(gameData.GetComponent<GameData>().cameraType == 0)
 		{

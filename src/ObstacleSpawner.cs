@@ -116,8 +116,8 @@ public class ObstacleSpawner : MonoBehaviour {
 			// Chapter 1 warnings span two slots and are centred on an odd slot.
 			warningSize = 2;
 
-			int temp = Random.Range(0, 3);
-			// Random.Range with ints excludes the max, so temp is 0 to 2, giving slot 1, 3 or 5.
+			int temp = Random.Range(0, 4);
+			// Random.Range with ints excludes the max, so temp is 0 to 3, giving slot 1, 3, 5 or 7.
 			spawnPos = (temp * 2) + 1;
 
 			exclamationPos = new int[3];
@@ -149,12 +149,12 @@ public class ObstacleSpawner : MonoBehaviour {
 			warningSize = 1;
 
 			if (chapter == 2) {
-				int temp = Random.Range(0, 2);
-				// temp is 0 or 1, giving slot 2 or 4.
+				int temp = Random.Range(0, 3);
+				// temp is 0 to 2, giving slot 2, 4 or 6.
 				spawnPos = (temp + 1) * 2;
 			} else if (chapter == 3 || chapter == 4) {
-				int temp = Random.Range(0, 4);
-				// temp is 0 to 3, giving slot 0, 2, 4 or 6.
+				int temp = Random.Range(0, 5);
+				// temp is 0 to 4, giving slot 0, 2, 4, 6 or 8.
 				spawnPos = (temp) * 2;
 			}
 

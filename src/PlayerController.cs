@@ -213,7 +213,7 @@ public class PlayerController : MonoBehaviour, ITFSMClient {
 	/// <summary>
 	/// Every 0.1 scaled seconds adds playerSpeed/250, e.g. 0.4 at speed 100, which is 4 per second.
 	/// With completionDist 0 the run never ends by distance and this loop skips the death check,
-	/// which is left to Normal.
+	/// which is left to Normal. A death ends the loop, so a dead player never reaches the goal.
 	/// </summary>
 	IEnumerator UpdateDistance () {
 		while(true) {
@@ -234,6 +234,7 @@ public class PlayerController : MonoBehaviour, ITFSMClient {
 				} else {
 					if (dead) {
 						TFSM.Instance.SetState(this, typeof(Die));
+						break;
 					}
 				}
 			}

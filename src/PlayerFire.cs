@@ -357,6 +357,8 @@ public class PlayerFire : MonoBehaviour
 
     void OnReloadWeapon()
     {
+        // Ends the running fire loop, as an empty magazine does; the reload starts it again.
+        fireActive = false;
         reloadActive = true;
         StartCoroutine(ReloadWeapon(maxAmmo, reload));
     }
@@ -448,7 +450,7 @@ public class PlayerFire : MonoBehaviour
 
     /// <summary>
     /// Clearing fireActive ends the fire loop for meleeFirePause seconds. Fire restarts afterward
-    /// unless the level is ending.
+    /// unless the level is ending or a flamethrower is running.
     /// </summary>
     IEnumerator MeleeAttack()
     {
@@ -466,8 +468,8 @@ public class PlayerFire : MonoBehaviour
 
         meleeActive = false;
 
-        //Resuming normal actions.
-        if (!objPlayer.GetComponent<PlayerController>().completingLevel)
+        //Resuming normal actions. A running flamethrower restarts fire itself when it ends.
+        if (!objPlayer.GetComponent<PlayerController>().completingLevel && !flamethrowerActive)
         {
             StartFire();
         }

@@ -17,7 +17,7 @@ public class WarningObst : MonoBehaviour {
 		// Spawns obst_<obst> in the marker's lane after warningTime seconds, then removes the
 		// marker.
 		yield return new WaitForSeconds(warningTime);
-		Instantiate(Resources.Load("obstacles/obst_" + obst), new Vector3(transform.position.x, -120, 120), new Quaternion(0, 0, 0, 0));
+		Instantiate(Resources.Load("obstacles/obst_" + obst), new Vector3(transform.position.x, -120, 120), Quaternion.Euler(0, 0, 0));
 		Destroy(gameObject);
 	}
 }

@@ -72,7 +72,7 @@ public class WarningSpawner : MonoBehaviour
 		{
 			// obst is set on obstWarning before Instantiate so the new marker copies it.
 			obstWarning.GetComponent<WarningObst>().obst = list[chapter, level, stage].obsts[randomizer];
-			Instantiate(obstWarning, new Vector3(lanePos[Random.Range(0, lanePos.Length)], 0, 50), new Quaternion(0, 0, 0, 0));
+			Instantiate(obstWarning, new Vector3(lanePos[Random.Range(0, lanePos.Length)], 0, 50), Quaternion.Euler(0, 0, 0));
 		}
 	}
 

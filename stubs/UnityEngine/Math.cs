@@ -77,7 +77,7 @@ namespace UnityEngine
 			return (float)d;
 		}
 
-		// A zero quaternion, which the game passes to Instantiate, counts as no rotation.
+		// A zero quaternion counts as no rotation.
 		static Quaternion Normalized(Quaternion q)
 		{
 			double n = Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);

@@ -171,7 +171,7 @@ public class EnemyTests : Host
 		walkers[0].GetComponent<Enemy>().maxHealth = 1000;
 		Enemy walker = Spawn(walkers[0]).GetComponent<Enemy>();
 		RunUntil(() => walker.transform.position.z > -35, 5);
-		Engine.Send(scene.melee, "OnPress");
+		Engine.Send(scene.melee, "OnPress", true);
 		Engine.Run(0.5f);
 		Assert.True(walker == null);
 		Assert.NotNull(GameObject.Find("projectile/effectMeleeHit(Clone)"));

@@ -111,6 +111,23 @@ public class FieldItemTests : Host
 		Assert.Equal("portrait_healthy", SpriteName(scene.portrait));
 	}
 
+	[Theory]
+	[InlineData(1, new[] { 1, 3, 5, 7 })]
+	[InlineData(2, new[] { 2, 4, 6 })]
+	[InlineData(3, new[] { 0, 2, 4, 6, 8 })]
+	public void WarningsLeaveEachGapOfTheirChapterOpen(int chapter, int[] gaps)
+	{
+		Begin(d => { d.chapter = chapter; d.level = 3; d.stage = 1; }, s => s.level.AddComponent<ObstacleSpawner>());
+		ObstacleSpawner spawner = scene.level.GetComponent<ObstacleSpawner>();
+		System.Collections.Generic.SortedSet<int> seen = new System.Collections.Generic.SortedSet<int>();
+		for (int i = 0; i < 60; i++)
+		{
+			Engine.Send(scene.level, "SpawnWarning");
+			seen.Add(spawner.spawnPos);
+		}
+		Assert.Equal(gaps, seen);
+	}
+
 	[Fact]
 	public void ATrapSwitchRollsLogsThatCrushTheZombiesBehind()
 	{

@@ -136,26 +136,41 @@ public class StageTests : Host
 	[Fact]
 	public void MeleeSlashesThenWaitsOutItsCooldown()
 	{
-		Begin(2, 1, 1, 3, () => data.upgradeLevels[3] = 1);
+		Begin(2, 1, 1, 3, () => data.upgradeLevels[3] = data.upgradeLevels[9] = 1);
+		PlayerFire fire = scene.player.GetComponent<PlayerFire>();
+		int melees = 0;
+		Messenger.AddListener("PerformMelee", () => melees++);
 
-		Engine.Send(scene.melee, "OnPress");
+		// A tap presses and releases; only the press slashes.
+		Engine.Send(scene.melee, "OnPress", true);
+		Engine.Send(scene.melee, "OnPress", false);
 		Engine.Step();
+		Assert.Equal(1, melees);
 		Assert.NotNull(GameObject.Find("projectile/melee1(Clone)"));
 		Assert.True(scene.meleeCooldown.activeInHierarchy);
 		Assert.Equal("10", Text(scene.meleeCooldown));
 
 		// Within the cooldown another press does nothing.
 		Engine.Run(1);
-		Engine.Send(scene.melee, "OnPress");
+		Engine.Send(scene.melee, "OnPress", true);
 		Engine.Step();
 		Assert.Null(GameObject.Find("projectile/melee1(Clone)"));
 		Assert.Equal("9", Text(scene.meleeCooldown));
 
 		Engine.Run(10);
 		Assert.False(scene.meleeCooldown.activeInHierarchy);
-		Engine.Send(scene.melee, "OnPress");
+
+		// A slash under the flamethrower leaves the gun to it, and it starts fire again at its end.
+		Messenger.Broadcast<int>("StartFlamethrower", 1);
+		Engine.Send(scene.melee, "OnPress", true);
 		Engine.Step();
 		Assert.NotNull(GameObject.Find("projectile/melee1(Clone)"));
+		Engine.Run(1);
+		Assert.True(fire.flamethrowerActive);
+		Assert.False(fire.fireActive);
+		Engine.Run(3.5f);
+		Assert.False(fire.flamethrowerActive);
+		Assert.True(fire.fireActive);
 	}
 
 	[Theory]
