@@ -148,7 +148,7 @@ public class AnalyticsManager : MonoBehaviour {
 			#endif
 			break;
 		case "RBRLoading":
-			FiveRocksCuteKillController.Instance.AnalyticsTrackScene("Scene: Gamelay");
+			FiveRocksCuteKillController.Instance.AnalyticsTrackScene("Scene: Gameplay");
 
 			#if UNITY_ANDROID
 				FlurryAndroid.logEvent("Scene: Gameplay", true);

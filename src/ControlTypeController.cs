@@ -12,8 +12,8 @@ public class ControlTypeController : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		// Only the first three toggles are set here, so controlTypes needs at least three entries.
-		for(int i=0; i<3; i++)
+		// Every toggle is set here, one per control type the handlers below can select.
+		for(int i=0; i<controlTypes.Length; i++)
 		{
 			// Every toggle is cleared before the stored controlType is set again.
 			controlTypes[i].GetComponent<UICheckbox>().Set(false);

@@ -30,6 +30,7 @@ public class CutsceneController : MonoBehaviour {
 	public int panelAmt;
 	public bool generatingPanels;
 	public bool cutsceneComplete;
+	public bool buttonHeld;
 
 	//Awake Stuff
 	void Awake()
@@ -91,9 +92,10 @@ public class CutsceneController : MonoBehaviour {
 			}
 		}
 
-		// GetButton is true on every physics step while Fire1 is held, not just once per press.
-		// Taps are ignored while isNarrating is set, so the opening narration can't be skipped.
-		if(Input.GetButton("Fire1") && !isNarrating)
+		// GetButton is true on every physics step while Fire1 is held, so buttonHeld lets each
+		// press act once: the first skips, a later one goes on. Taps are ignored while isNarrating
+		// is set, so the opening narration can't be skipped.
+		if(Input.GetButton("Fire1") && !isNarrating && !buttonHeld)
 		{
 			//Go Next
 
@@ -125,6 +127,7 @@ public class CutsceneController : MonoBehaviour {
 				StartCoroutine(CompleteCutscene());
 			}
 		}
+		buttonHeld = Input.GetButton("Fire1");
 	}
 
 	//Coroutine 
@@ -283,8 +286,7 @@ public class CutsceneController : MonoBehaviour {
 			cutsceneCamera.transform.position = new Vector3(cutsceneCamera.transform.position.x, cameraScrollTarget, cutsceneCamera.transform.position.z);
 		}
 
-		// cutsceneComplete is set only after this pause, so a held button needs about 0.1 s before
-		// it also loads the next scene.
+		// cutsceneComplete is set only after this pause; the next scene waits for a new press.
 		yield return new WaitForSeconds(0.1f);
 		cutsceneComplete = true;
 	}

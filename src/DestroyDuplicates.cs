@@ -6,7 +6,7 @@ public class DestroyDuplicates : MonoBehaviour {
         foreach(GameObject instance in instances) {
             // Only an object whose name equals this one's plus "(Clone)" is removed, and at most
             // one per scene load.
-            if(gameObject.name == instance.name + "(Clone)" && gameObject != instance) {
+            if(instance.name == gameObject.name + "(Clone)" && gameObject != instance) {
                 DestroyImmediate(instance);
                 return;
             }

@@ -29,14 +29,13 @@ public class DetectCountry : SingletonMonoBehaviour<DetectCountry> {
     }
     
     /// <summary>
-    /// Fields and the broadcast change only when the state is not ERROR; the proxy is disposed
-    /// either way.
+    /// Fields and the broadcast change only when the state is not ERROR and the answer is a JSON
+    /// object; the proxy is disposed either way.
     /// </summary>
     private void OnRequestCompleted(object sender, WebServiceProxyResponseArgs e) {
-        if(e.State != EnumWebServiceProxyState.ERROR) {
-            // A response that is not a JSON object makes this null and the indexers below throw
-            // before the proxy is disposed.
-            Hashtable _resultHash = JSON.JsonDecode(e.Response.text) as Hashtable;
+        // A response that is not a JSON object is taken as no answer.
+        Hashtable _resultHash = e.State != EnumWebServiceProxyState.ERROR ? JSON.JsonDecode(e.Response.text) as Hashtable : null;
+        if(_resultHash != null) {
             m_country = _resultHash["country_name"] as string;
             m_countryID = _resultHash["country_code"] as string;
             m_ipaddress = _resultHash["ip"] as string;

@@ -73,10 +73,11 @@ public class ScoreScreenController : MonoBehaviour
 		
 		socialBonusUsed = new bool[2];
 		
-		starRewardDiamondAmt = new int[3];
+		starRewardDiamondAmt = new int[4];
 		starRewardDiamondAmt[0] = 5;
 		starRewardDiamondAmt[1] = 10;
 		starRewardDiamondAmt[2] = 15;
+		starRewardDiamondAmt[3] = 20;
 		
 		for (int j = 0; j < socialBonusUsed.Length; j++) {
 			socialBonusUsed[j] = gameData.GetComponent<GameData>().socialBonusUsed[j];
@@ -296,8 +297,8 @@ public class ScoreScreenController : MonoBehaviour
 			tempCount += gameData.GetComponent<GameData>().starSystem[((chapter-1)*15 + j +1)];
 		}
 		
-		// 45 means all 15 stages have 3 stars. The diamond bonus is paid once per chapter: 5, 10
-		// or 15 for chapters 1 to 3.
+		// 45 means all 15 stages have 3 stars. The diamond bonus is paid once per chapter: 5, 10,
+		// 15 or 20 for chapters 1 to 4.
 		if (tempCount == 45 && !gameData.GetComponent<GameData>().chapterCashGiven[chapter-1]) {
 			AudioController.Play ("Sound_Score_Victory");
 			gameData.GetComponent<GameData>().chapterCashGiven[chapter-1] = true;

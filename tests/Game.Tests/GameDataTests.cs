@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -54,6 +55,19 @@ public class GameDataTests : Host
 		Assert.Equal(3f, loaded.sensitivity);
 		Assert.False(loaded.musicIsOn);
 		Assert.Equal(0f, AudioController.categoryVolumes["Music"]);
+	}
+
+	[Fact]
+	public void AGameDataCloneInALoadedSceneGivesWayToThePersistentObject()
+	{
+		GameData data = StartGame();
+		data.gold = 500;
+		Load("RBRMainMenu", 1, () => NewGameData().name = "Game Data(Clone)");
+		Engine.Step();
+		GameData[] left = Object.FindObjectsOfType(typeof(GameData)).Cast<GameData>().ToArray();
+		Assert.Single(left);
+		Assert.Same(data, left[0]);
+		Assert.Equal(500, left[0].gold);
 	}
 
 	[Theory]

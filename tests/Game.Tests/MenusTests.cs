@@ -382,8 +382,11 @@ public class MenusTests : Host
 		Assert.Equal(100f, background.transform.localScale.x);
 		Assert.NotEqual(new Vector2(0, 0), background.renderer.material.GetTextureOffset("_MainTex"));
 
-		Tap();
-		Engine.Run(0.1f);
+		// A press held past the skip's 0.1 s skips once and goes no further.
+		Input.heldButtons.Add("Fire1");
+		Engine.Run(0.3f);
+		Input.heldButtons.Clear();
+		Assert.Equal("RBRCutscene", Application.loadedLevelName);
 		PanelAnimator[] panels = Panels();
 		Assert.Equal(cutscene.panelAmt, panels.Length);
 		for (int i = 0; i < panels.Length; i++)

@@ -165,20 +165,22 @@ public class ScoreScreenTests : Host
 		Assert.Equal(new[] { 1, 1, 2 }, new[] { data.chapter, data.level, data.stage });
 	}
 
-	[Fact]
-	public void AChaptersLastMissingStarPaysItsDiamondBonusOnce()
+	[Theory]
+	[InlineData(2, 12)]
+	[InlineData(4, 22)]
+	public void AChaptersLastMissingStarPaysItsDiamondBonusOnce(int chapter, int cash)
 	{
-		GameData data = Run(2, 3, 5, true);
+		GameData data = Run(chapter, 3, 5, true);
 		data.perfectRun = true;
 		data.comboReward = true;
-		data.progression = 30;
+		data.progression = chapter * 15;
 		data.cash = 2;
-		for (int i = 16; i < 30; i++) data.starSystem[i] = 3;
+		for (int i = (chapter - 1) * 15 + 1; i < chapter * 15; i++) data.starSystem[i] = 3;
 		ScoreScreenController score = LoadScore();
 		Engine.Run(3f);
 		Assert.Equal(new[] { true, true, true }, score.starsAreAnimated);
-		Assert.Equal(12, data.cash);
-		Assert.True(data.chapterCashGiven[1]);
+		Assert.Equal(cash, data.cash);
+		Assert.True(data.chapterCashGiven[chapter - 1]);
 		Assert.True(score.starRewardNotification.activeInHierarchy);
 		Engine.Click(GameObject.Find("star okay"));
 		Assert.False(score.starRewardNotification.activeInHierarchy);
@@ -187,7 +189,7 @@ public class ScoreScreenTests : Host
 		score = LoadScore();
 		Engine.Run(3f);
 		Assert.Equal(new[] { true, true, true }, score.starsAreAnimated);
-		Assert.Equal(12, data.cash);
+		Assert.Equal(cash, data.cash);
 		Assert.False(score.starRewardNotification.activeInHierarchy);
 	}
 

@@ -95,7 +95,7 @@ public class ServicesTests : Host
 			new GameObject("in-app").AddComponent<InAppManagerSingleton>();
 		});
 		Engine.Step();
-		Assert.Equal(new[] { "[TrackScene] Scene: Main Menu:0", "[TrackScene] Scene: Gamelay:0" }, FiveRocksUnity.FiveRocks.events);
+		Assert.Equal(new[] { "[TrackScene] Scene: Main Menu:0", "[TrackScene] Scene: Gameplay:0" }, FiveRocksUnity.FiveRocks.events);
 		Assert.Equal(new[] { "Scene: Main Menu", "Scene: Gameplay" }, FlurryAndroid.events.ConvertAll(e => e.Key));
 		Assert.Equal(new[] { "Scene: Main Menu" }, FlurryAndroid.endedEvents);
 		Assert.Same(inApp, InAppManagerSingleton.Instance);
