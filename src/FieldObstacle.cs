@@ -48,7 +48,7 @@ public class FieldObstacle : FieldItemController
 			Messenger.Broadcast("ComboBreak");
 			col.GetComponent<PlayerController>().UpdateHealth(-damageValue);
 			// durationValue times both the wounded portrait and the speed penalty.
-			Messenger.Broadcast<int, float>("ChangeStatusPortrait", (int)PlayerController.STATUS.WOUNDED, (float)durationValue);
+			Messenger.Broadcast<int, float>("ChangeStatusPortrait", (int)PlayerController.STATUS.WOUNDED, durationValue);
 			Messenger.Broadcast<float, float>("ChangePlayerSpeed", speedPenaltyRank, durationValue);
 			if(specialEffect > 0) ApplyEffect(specialEffect);
 			DestroyThis(deathTime);
@@ -95,18 +95,18 @@ public class FieldObstacle : FieldItemController
 	// SPECIAL EFFECTS APPLIED TO THE PLAYER
 	protected void ApplyEffect(int status)
 	{
-		// 1 stuns, 2 wounds, 3 burns. Any other code does nothing.
-		if(status == 1)
+		// Any other code does nothing.
+		if(status == (int)SpecialEffects.STUN)
 		{
 			Messenger.Broadcast("DebuffStun");
 		}
 
-		if(status == 2)
+		if(status == (int)SpecialEffects.WOUND)
 		{
 			Messenger.Broadcast("DebuffWound");
 		}
 
-		if(status == 3)
+		if(status == (int)SpecialEffects.BURN)
 		{
 			Messenger.Broadcast("DebuffBurn");
 		}

@@ -28,7 +28,7 @@ public class PlayerController : MonoBehaviour, ITFSMClient {
 	public void isAttacked(float enemyPower){
 		if(uninterruptible == false){
 			Debug.Log("IS ATTACKED");
-			Messenger.Broadcast<int, float>("ChangeStatusPortrait", 2, 0.5f);
+			Messenger.Broadcast<int, float>("ChangeStatusPortrait", (int)STATUS.WOUNDED, 0.5f);
 			UpdateHealth(-enemyPower);
 			TFSM.Instance.SetState(this, typeof(Attacked));
 		}

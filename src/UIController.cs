@@ -132,13 +132,13 @@ public class UIController : MonoBehaviour {
 	/// portrait, while a positive one reverts through CheckStatusPortrait once it expires.
 	/// </summary>
 	IEnumerator StatusPortrait(int status, float duration) {		
-		if (status==0) {
+		if (status==(int)PlayerController.STATUS.HEALTHY) {
 			spriteID=statusPortrait.GetComponent<tk2dSprite>().GetSpriteIdByName("portrait_healthy");
-		} else if (status==1) {
+		} else if (status==(int)PlayerController.STATUS.CRITICAL) {
 			spriteID=statusPortrait.GetComponent<tk2dSprite>().GetSpriteIdByName("portrait_critical");
-		} else if (status==2) {
+		} else if (status==(int)PlayerController.STATUS.WOUNDED) {
 			spriteID=statusPortrait.GetComponent<tk2dSprite>().GetSpriteIdByName("portrait_hit");
-		} else if (status==3) {
+		} else if (status==(int)PlayerController.STATUS.SMILE) {
 			spriteID=statusPortrait.GetComponent<tk2dSprite>().GetSpriteIdByName("portrait_smile");
 		}
 		
@@ -165,9 +165,9 @@ public class UIController : MonoBehaviour {
 	void CheckStatusPortrait() {
 		// Health above 20 shows the healthy portrait, and 20 or below shows the critical one.
 		if (objPlayer.GetComponent<PlayerController>().playerHealth>20) {
-			StartCoroutine(StatusPortrait(0,0));
+			StartCoroutine(StatusPortrait((int)PlayerController.STATUS.HEALTHY,0));
 		} else {
-			StartCoroutine(StatusPortrait(1,0));
+			StartCoroutine(StatusPortrait((int)PlayerController.STATUS.CRITICAL,0));
 		}
 	}
 		
