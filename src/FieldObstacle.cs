@@ -95,7 +95,7 @@ public class FieldObstacle : FieldItemController
 	// SPECIAL EFFECTS APPLIED TO THE PLAYER
 	protected void ApplyEffect(int status)
 	{
-		// Any other code does nothing.
+		// Other effects do nothing here.
 		if(status == (int)SpecialEffects.STUN)
 		{
 			Messenger.Broadcast("DebuffStun");

@@ -246,7 +246,7 @@ public class PowerUpController : MonoBehaviour
     void ShowFloatingPowerUp(int type, float posX, float posZ)
     {
         //Unlike other power-ups, healing and double damage does not have a "level". However, to make flash it properly, I use this "level" as a skip determination.
-        if(type == 4 || type == 5)
+        if(type == (int)PowerUpType.HEALTH || type == (int)PowerUpType.DOUBLE_DAMAGE)
         {
             // Healing and double damage have no level, so they always use the "_1" asset. Other
             // types use their level through type + 3, e.g. a level-2 bomb loads
@@ -264,23 +264,23 @@ public class PowerUpController : MonoBehaviour
     {
         // num is the 1-based button number. The slot is emptied afterward whatever it held. Double
         // damage (5) is never stored, so it has no case here.
-        if(slots[num - 1] == 1) //Speed Boost
+        if(slots[num - 1] == (int)PowerUpType.SPEED) //Speed Boost
         {
             SpeedBoost(gameData.GetComponent<GameData>().upgradeLevels[4]);
         }
-        else if(slots[num - 1] == 2) //Distraction
+        else if(slots[num - 1] == (int)PowerUpType.DISTRACTION) //Distraction
         {
             Distraction(gameData.GetComponent<GameData>().upgradeLevels[5]);
         }
-        else if(slots[num - 1] == 3) //Bomb
+        else if(slots[num - 1] == (int)PowerUpType.BOMB) //Bomb
         {
             Bomb(gameData.GetComponent<GameData>().upgradeLevels[6]);
         }
-        else if(slots[num - 1] == 4)
+        else if(slots[num - 1] == (int)PowerUpType.HEALTH)
         {
             Healing();
         }
-        else if(slots[num - 1] == 6)
+        else if(slots[num - 1] == (int)PowerUpType.FLAMETHROWER)
         {
             Flamethrower(gameData.GetComponent<GameData>().upgradeLevels[9]);
         }
@@ -375,7 +375,7 @@ public class PowerUpController : MonoBehaviour
         AudioController.Play("Sound_Effect_Powerup");
         Instantiate(effectItemGain, objPlayer.transform.position, Quaternion.Euler(0, 0, 0));
         gainedPowerUpAmt++;
-        if(type == 4) //Healing: Auto-Use
+        if(type == (int)PowerUpType.HEALTH) //Healing: Auto-Use
         {
             if(objPlayer.GetComponent<PlayerController>().playerHealth < objPlayer.GetComponent<PlayerController>().playerMaxHealth && objPlayer.GetComponent<PlayerController>().playerHealth > 0)
             {
@@ -397,7 +397,7 @@ public class PowerUpController : MonoBehaviour
                 ConvertToScore(conversionValue, objPlayer.transform.position.x, objPlayer.transform.position.z);
             }
         }
-        else if (type == 5) //Double damage: Auto-use
+        else if (type == (int)PowerUpType.DOUBLE_DAMAGE) //Double damage: Auto-use
         {
             // damageMultiplierBonus is 2, so damage doubles for damageDuration.
             StartCoroutine(DamageBoost(damageMultiplierBonus));
@@ -423,23 +423,23 @@ public class PowerUpController : MonoBehaviour
     {
         powerUpButtons[slot].SetActive(true);
 
-        if (type == 1)
+        if (type == (int)PowerUpType.SPEED)
         {
             spriteID = powerUpSprites[slot].GetComponent<tk2dSprite>().GetSpriteIdByName("button_speed");
         }
-        else if (type == 2)
+        else if (type == (int)PowerUpType.DISTRACTION)
         {
             spriteID = powerUpSprites[slot].GetComponent<tk2dSprite>().GetSpriteIdByName("button_distraction");
         }
-        else if (type == 3)
+        else if (type == (int)PowerUpType.BOMB)
         {
             spriteID = powerUpSprites[slot].GetComponent<tk2dSprite>().GetSpriteIdByName("button_bomb");
         }
-        else if (type == 4)
+        else if (type == (int)PowerUpType.HEALTH)
         {
             spriteID = powerUpSprites[slot].GetComponent<tk2dSprite>().GetSpriteIdByName("button_healing");
         }
-        else if(type == 6)
+        else if(type == (int)PowerUpType.FLAMETHROWER)
         {
             spriteID = powerUpSprites[slot].GetComponent<tk2dSprite>().GetSpriteIdByName("button_flamethrower");
         }
