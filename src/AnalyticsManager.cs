@@ -52,9 +52,9 @@ public class AnalyticsManager : MonoBehaviour {
 		EndTrackScene();
 	}
 
-	void OnApplicationPause (bool focus) {
+	void OnApplicationPause (bool paused) {
 		#if UNITY_ANDROID
-			if (focus == true) { // Application PAUSE
+			if (paused == true) { // Application PAUSE
 				FlurryAndroid.onEndSession();
 				isRunning = false;
 			} else { // Application RESUME

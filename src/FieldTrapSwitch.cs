@@ -84,16 +84,16 @@ public class FieldTrapSwitch : FieldObstacle {
 			}
 			break;
 		case 4:
-			float test = Random.value;
+			float roll = Random.value;
 
 			// The two thresholds split the roll roughly into thirds: both short flamethrowers,
 			// long left, or long right.
-			if(test < 0.33f)
+			if(roll < 0.33f)
 			{
 				Instantiate(Resources.Load("traps/trap_flamethrower_left"), new Vector3(-75, 0, 0), Quaternion.Euler(0, 0, 0));
 				Instantiate(Resources.Load("traps/trap_flamethrower_right"), new Vector3(75, 0, 0), Quaternion.Euler(0, 0, 0));
 			}
-			else if (test < 0.67)
+			else if (roll < 0.67)
 			{
 				Instantiate(Resources.Load("traps/trap_flamethrower_left_long"), new Vector3(-75, 0, 0), Quaternion.Euler(0, 0, 0));
 			}

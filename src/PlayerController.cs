@@ -258,9 +258,9 @@ public class PlayerController : MonoBehaviour, ITFSMClient {
 		TFSM.Instance.SetState(this, typeof(Win));	
 	}
 	
-	void OnSwitchAllowMovement(bool n) {
-		Debug.Log("Movement is allowed? " + n);
-		allowMovement = n;
+	void OnSwitchAllowMovement(bool allowed) {
+		Debug.Log("Movement is allowed? " + allowed);
+		allowMovement = allowed;
 	}
 	
 	public class Intro : TFSMState {

@@ -37,7 +37,7 @@ public class PremiumConfirmationController : MonoBehaviour {
 		Messenger.RemoveListener("CloseConfirmation", OnCloseConfirmation);
 	}
 	
-	void OnOpenConfirmation(int num, int num1, int num2) {
+	void OnOpenConfirmation(int num, int lvl, int type) {
 		premiumComfirmationObject.SetActive(true);
 		
 		// ButtonPremiumConfirmationYes reads this value when clicked.

@@ -134,7 +134,7 @@ public class PremiumShopController : MonoBehaviour {
 	 * MESSENGER
 	 */
 	
-	void OnOpenConfirmation(int num, int num1, int num2) {
+	void OnOpenConfirmation(int num, int lvl, int type) {
 	}
 	
 	void OnCloseConfirmation() {
