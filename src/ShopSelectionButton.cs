@@ -275,9 +275,6 @@ public class ShopSelectionButton : MonoBehaviour {
 					Debug.Log("CONTROLLER EXIST");
 				}
 				
-				int level = controller.GetComponent<ShopSelectionController>().upgradeLevels[itemNum-5];
-				string name = controller.GetComponent<ShopSelectionController>().gameData.GetComponent<NameData>().upgradeName[itemNum-5, controller.GetComponent<ShopSelectionController>().upgradeLevels[itemNum-5]];
-				
 				labelNames[i].GetComponent<tk2dTextMesh>().text = controller.GetComponent<ShopSelectionController>().gameData.GetComponent<NameData>().upgradeName[itemNum-5, controller.GetComponent<ShopSelectionController>().upgradeLevels[itemNum-5]];
 				labelNames[i].GetComponent<tk2dTextMesh>().Commit();
 				currentLevelsLevel[i].GetComponent<tk2dSprite>().spriteId = currentLevelsLevel[i].GetComponent<tk2dSprite>().GetSpriteIdByName("frame_upgrade_"+controller.GetComponent<ShopSelectionController>().upgradeLevels[itemNum-5]);

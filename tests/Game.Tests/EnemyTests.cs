@@ -11,7 +11,7 @@ using Xunit;
 public class EnemyTests : Host
 {
 	GameData data;
-	int weapon = 1;
+	int weapon = PlayerFire.WEAPON_HANDGUN;
 	GameplayScene scene;
 	GameObject[] walkers = new GameObject[8];
 	GameObject death, corpse, attack, blood, popUp;

@@ -2,12 +2,12 @@ using UnityEngine;
 
 /// <summary>
 /// The host's part for a stage: RBRLoading (the loading screen), and RBRGameplay, which it loads
-/// additively, with the objects the stage's jobs touch as the scenes hold them, and the prefabs the
+/// additively, with the objects the stage's scripts touch as the scenes hold them, and the prefabs the
 /// scripts load from Resources. RBRScore is left empty unless a test registers its own.
 /// </summary>
 public class GameplayScene
 {
-	public GameObject level, player, gun, hud, ammo, currency, distanceLabel, stageLabel, portrait, pauseButton, pauseScreen;
+	public GameObject level, player, hud, ammo, currency, distanceLabel, portrait, pauseButton, pauseScreen;
 	public GameObject tutorial, tutorialLabel, dreamBlack, melee, meleeCooldown;
 	public GameObject[] slotButtons = new GameObject[3], slotSprites = new GameObject[3];
 
@@ -165,7 +165,7 @@ public class GameplayScene
 		PlayerController runner = player.AddComponent<PlayerController>();
 		runner.playerPosition = 0;
 		PlayerFire fire = player.AddComponent<PlayerFire>();
-		fire.objGun = gun = Make("gun", player);
+		fire.objGun = Make("gun", player);
 		fire.objMuzzleFlash = Engine.Prefab("muzzle flash");
 		fire.objMuzzleLight = Engine.Prefab("muzzle light");
 		fire.spriteMelee = Sprite("melee icon", hud);
